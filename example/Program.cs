@@ -17,7 +17,6 @@ public static class Game {
 		Engine.scenes.Add(("Main", BuildMain));
 		for (int i = 1; i <= 10; i++) Engine.scenes.Add(("Level" + i, BuildLevel));
 		Engine.quit = false;
-		Time.timeScale = 1;
 		Engine.Load(0);
 	}
 
@@ -39,9 +38,6 @@ public static class Game {
 			if (w.Length > 1) ShowObject(w[1]);
 			else Show();
 			break;
-		default:
-			Console.WriteLine("unknown command " + w[0]);
-			break;
 		}
 	}
 
@@ -55,8 +51,7 @@ public static class Game {
 		} else {
 			var script = target.GetComponent<MonoBehaviour>();
 			var method = script.GetType().GetMethod(w[2]);
-			var type = method.GetParameters().Select(p => p.ParameterType).FirstOrDefault();
-			method.Invoke(script, w.Length > 3 ? new[] { Convert.ChangeType(w[3], type, CultureInfo.InvariantCulture) } : null);
+			method.Invoke(script, w.Length > 3 ? new[] { Convert.ChangeType(w[3], method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) } : null);
 		}
 	}
 
@@ -80,14 +75,14 @@ public static class Game {
 
 	static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0) {
 		var g = new GameObject(name);
-		g.transform.position = new Vector3(x, y, z);
+		g.transform.position = new(x, y, z);
 		g.transform.parent = parent;
 		return g;
 	}
 
-	static GameObject Screen(string name, Transform parent, bool active = true) {
+	static GameObject Hidden(string name, Transform parent) {
 		var g = Make(name, parent);
-		g.SetActive(active);
+		g.SetActive(false);
 		return g;
 	}
 
@@ -101,7 +96,7 @@ public static class Game {
 
 	static Collider Box(GameObject g, float x, float y, float z, bool trigger = false) {
 		var box = g.AddComponent<Collider>();
-		box.size = new Vector3(x, y, z);
+		box.size = new(x, y, z);
 		box.isTrigger = trigger;
 		return box;
 	}
@@ -109,10 +104,10 @@ public static class Game {
 	static void BuildMain() {
 		var canvas = Make("Canvas").transform;
 		var menu = Make("Menu").AddComponent<GUIManger>();
-		menu.HomeScreen = Screen("HomeScreen", canvas);
-		menu.QuitScreen = Screen("QuitScreen", canvas, false);
-		menu.LevelScreen = Screen("LevelScreen", canvas, false);
-		menu.LoadingSAcreen = Screen("LoadingScreen", canvas, false);
+		menu.HomeScreen = Make("HomeScreen", canvas);
+		menu.QuitScreen = Hidden("QuitScreen", canvas);
+		menu.LevelScreen = Hidden("LevelScreen", canvas);
+		menu.LoadingSAcreen = Hidden("LoadingScreen", canvas);
 		var levels = menu.LevelScreen.AddComponent<Level_Mangar>();
 		// "Level" reaches 11 after the last level, so the arrays hold one slot more than there are levels.
 		levels.lockimg = new GameObject[11];
@@ -130,10 +125,10 @@ public static class Game {
 		var canvas = Make("Canvas").transform;
 		var bike = Make("Motorbike1");
 		bike.tag = "Player";
-		var control = bike.AddComponent<BikeControl>();
-		control.bikeSetting.cameraSwitchView.Add(Make("View1", bike.transform, 0, 1.5f, 3).transform);
-		control.bikeSetting.cameraSwitchView.Add(Make("View2", bike.transform, 3, 1, 0).transform);
-		control.bikeSetting.bikerMan = Make("Biker", bike.transform, 0, 1, 0).transform;
+		var setting = bike.AddComponent<BikeControl>().bikeSetting;
+		setting.cameraSwitchView.Add(Make("View1", bike.transform, 0, 1.5f, 3).transform);
+		setting.cameraSwitchView.Add(Make("View2", bike.transform, 3, 1, 0).transform);
+		setting.bikerMan = Make("Biker", bike.transform, 0, 1, 0).transform;
 		bike.AddComponent<Rigidbody>().mass = 1000;
 		bike.AddComponent<AudioSource>();
 		Box(bike, 1, 1.5f, 2);
@@ -141,16 +136,16 @@ public static class Game {
 		Make("StartingPoint");
 		Make("Plane");
 
-		var hud = Screen("HUD", canvas);
+		var hud = Make("HUD", canvas);
 		var view = Make("Camera", null, 0, 3, -5).AddComponent<Cameraaa>();
 		view.gameObject.AddComponent<Camera>();
 		view.target = bike.transform;
 		view.gamePlayScreen = hud;
-		view.puseScreen = Screen("PauseScreen", canvas, false);
-		view.GameOverScreen = Screen("GameOverScreen", canvas, false);
-		view.gameSuccessWindow = Screen("SuccessWindow", canvas, false);
-		view.FB_URL = "https://www.facebook.com/sharer/sharer.php";
-		view.Twitter_URL = "https://twitter.com/intent/tweet";
+		view.puseScreen = Hidden("PauseScreen", canvas);
+		view.GameOverScreen = Hidden("GameOverScreen", canvas);
+		view.gameSuccessWindow = Hidden("SuccessWindow", canvas);
+		view.FB_URL = "https://www.facebook.com/share";
+		view.Twitter_URL = "https://twitter.com/share";
 		view.lineOfSightMask = 1 << 8;
 		view.BikeUI = new Cameraaa.BikeUIClass {
 			speedText = Label("Speed", hud), GearText = Label("Gear", hud), Coins = Label("Coins", hud),
@@ -159,9 +154,9 @@ public static class Game {
 		};
 
 		var ready = Make("GameReady").AddComponent<GameReady>();
-		ready.hide_me = Screen("ReadyPanel", canvas);
+		ready.hide_me = Make("ReadyPanel", canvas);
 		ready.counter = Label("Counter", ready.hide_me);
-		ready.SHowUserControl = Screen("UserControls", canvas, false);
+		ready.SHowUserControl = Hidden("UserControls", canvas);
 
 		var sound = Make("SoundManager");
 		sound.AddComponent<AudioSource>();
@@ -170,9 +165,8 @@ public static class Game {
 			Box(Make("Coin" + i, null, 0, 0.5f, 20 * i), 1, 1, 1, true).gameObject.AddComponent<Coins>();
 		}
 		Box(Make("FinishLine", null, 0, 0, 100), 20, 4, 1, true).gameObject.AddComponent<FinishLine>();
-		// A bridge low over the road, which the chase camera's view of the bike meets once the bike has passed under it.
+		// The chase camera's view of the bike meets this bridge once the bike has passed under it.
 		Box(Make("Bridge", null, 0, 2.5f, 50), 20, 1, 4).gameObject.layer = 8;
-		// A barrier behind the start.
 		Box(Make("Barrier", null, 0, 1, -10), 20, 2, 1);
 
 		var opponent = Make("Opponent", null, 4, 0, 0);

@@ -1,34 +1,20 @@
 using UnityEngine;
 using System.Collections.Generic;
 /// <summary>
-/// Drives the bike from the inputs that Cameraaa passes on: throttle, reverse, steering with lean, hand
-/// brake, power shift, automatic gears and motor RPM. A crash stops the input.
+/// Drives the bike from the input that Cameraaa passes on, from "Go!" until a crash.
 /// </summary>
 public class BikeControl : MonoBehaviour {
 	public BikeSetting bikeSetting = new BikeSetting();
 
 	[HideInInspector]
-	public float accelFwd, accelBack, steerAmount;
+	public float accelFwd, accelBack, steerAmount, powerShift = 100;
 	[HideInInspector]
-	public bool brake, shift;
-	/// <summary>
-	/// Speed in km/h, never negative; currentGear 0 means the bike moves backwards.
-	/// </summary>
+	public bool brake, shift, crash, activeControl, NeutralGear = true;
+	// Speed in km/h, never negative; currentGear 0 means the bike moves backwards.
 	[HideInInspector]
 	public float speed, motorRPM;
 	[HideInInspector]
 	public int currentGear = 1;
-	[HideInInspector]
-	public bool NeutralGear = true;
-	[HideInInspector]
-	public float powerShift = 100;
-	[HideInInspector]
-	public bool crash;
-	/// <summary>
-	/// Set by GameReady at "Go!". Until then input does nothing.
-	/// </summary>
-	[HideInInspector]
-	public bool activeControl;
 	private float lean;
 
 	void Update () {
@@ -37,11 +23,10 @@ public class BikeControl : MonoBehaviour {
 		float fwd = control ? accelFwd : 0;
 		float back = control ? accelBack : 0;
 		bool reverse = currentGear == 0;
-		if (speed == 0 && back > fwd) reverse = true;
-		if (speed == 0 && fwd > back) reverse = false;
+		if (speed == 0 && back != fwd) reverse = back > fwd;
 
 		bool boost = control && shift && powerShift > 0;
-		powerShift = Mathf.MoveTowards(powerShift, boost ? 0 : 100, (boost ? bikeSetting.shiftDrain : bikeSetting.shiftRefill) * dt);
+		powerShift = Mathf.MoveTowards(powerShift, boost ? 0 : 100, (boost ? 25 : 10) * dt);
 		float topSpeed = bikeSetting.maxSpeed + (boost ? bikeSetting.shiftSpeed : 0);
 		float pull = reverse ? back : fwd;
 		float against = reverse ? fwd : back;
@@ -54,17 +39,17 @@ public class BikeControl : MonoBehaviour {
 			float accel = bikeSetting.acceleration * (boost ? 2 : 1);
 			speed = Mathf.MoveTowards(speed, (reverse ? bikeSetting.reverseSpeed : topSpeed) * pull, accel * dt);
 		} else {
-			speed = Mathf.MoveTowards(speed, 0, bikeSetting.rollDrag * dt);
+			speed = Mathf.MoveTowards(speed, 0, 5 * dt);
 		}
 
-		// Steers only while moving, leaning into the turn more as the speed rises.
+		// Steers only while moving, leaning more as the speed rises.
 		float steer = control && speed > 0 ? steerAmount : 0;
 		lean = Mathf.MoveTowards(lean, -steer * bikeSetting.maxLean * Mathf.Clamp(speed / 50, 0, 1), 60 * dt);
 		float yaw = transform.eulerAngles.y + steer * bikeSetting.turnSpeed * dt * (reverse ? -1 : 1);
 		transform.rotation = Quaternion.Euler(0, yaw, lean);
 		transform.Translate(0, 0, (reverse ? -speed : speed) / 3.6f * dt);
 
-		// Gear n covers the speeds up to gearSpeed[n-1]; the RPM climbs through each band and drops at a change.
+		// Gear n runs up to gearSpeed[n-1]; the RPM climbs through each gear's band.
 		float[] gears = bikeSetting.gearSpeed;
 		currentGear = 1;
 		while (currentGear < gears.Length && speed > gears[currentGear - 1]) currentGear++;
@@ -95,12 +80,9 @@ public class BikeControl : MonoBehaviour {
 		public float reverseSpeed = 20;
 		public float acceleration = 15;
 		public float brakePower = 60;
-		public float rollDrag = 5;
 		public float turnSpeed = 60;
 		public float maxLean = 30;
 		public float shiftSpeed = 30;
-		public float shiftDrain = 25;
-		public float shiftRefill = 10;
 		public float[] gearSpeed = {30, 60, 90, 120, 180};
 		public float idleRPM = 1000;
 		public float maxRPM = 5000;

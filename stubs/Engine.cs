@@ -1,4 +1,4 @@
-// Stand-in for Unity's scene objects and frame loop (UnityEngine), with the small Engine API through which a host builds scenes and runs frames.
+// Stand-in for Unity's scene objects and frame loop (UnityEngine), and the Engine API a host builds scenes and runs frames with.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +21,7 @@ namespace UnityEngine {
 		public int layer;
 		public bool activeSelf = true;
 		public Transform transform;
-		internal List<Component> components = new List<Component>();
+		internal List<Component> components = new();
 		public GameObject(string name) {
 			this.name = name;
 			transform = new Transform { gameObject = this };
@@ -72,8 +72,8 @@ namespace UnityEngine {
 		Transform up;
 		Vector3 localPosition;
 		Quaternion localRotation = Quaternion.Euler(0, 0, 0);
-		public Vector3 localScale = new Vector3(1, 1, 1);
-		// Keeps the world position and rotation, as Unity does.
+		Quaternion undo => new(System.Numerics.Quaternion.Inverse(up.rotation.q));
+		public Vector3 localScale = new(1, 1, 1);
 		public Transform parent {
 			get => up;
 			set { var p = position; var r = rotation; up = value; position = p; rotation = r; }
@@ -81,11 +81,11 @@ namespace UnityEngine {
 		public Transform root => up ? up.root : this;
 		public Vector3 position {
 			get => up ? up.position + up.rotation * localPosition : localPosition;
-			set => localPosition = up ? new Quaternion(System.Numerics.Quaternion.Inverse(up.rotation.q)) * (value - up.position) : value;
+			set => localPosition = up ? undo * (value - up.position) : value;
 		}
 		public Quaternion rotation {
 			get => up ? up.rotation * localRotation : localRotation;
-			set => localRotation = up ? new Quaternion(System.Numerics.Quaternion.Inverse(up.rotation.q)) * value : value;
+			set => localRotation = up ? undo * value : value;
 		}
 		public Vector3 eulerAngles {
 			get => rotation.eulerAngles;
@@ -98,21 +98,19 @@ namespace UnityEngine {
 
 	public class RectTransform : Transform { }
 
-	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
 
 	public static class Engine {
 		internal class Timer { public MonoBehaviour owner; public float due, repeat; public Action act; }
-		public static List<(string name, Action build)> scenes = new List<(string, Action)>();
-		public static List<GameObject> objects = new List<GameObject>();
-		public static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		public static List<(string name, Action build)> scenes = new();
+		public static List<GameObject> objects = new();
+		public static HashSet<KeyCode> keys = new();
 		public static bool quit;
-		internal static List<Timer> timers = new List<Timer>();
+		internal static List<Timer> timers = new();
 		internal static float time;
 		internal static int next = -1;
 
 		public static void Load(int index) {
-			foreach (var g in objects) g.destroyed = true;
 			objects.Clear();
 			timers.Clear();
 			Physics.touching.Clear();
@@ -121,7 +119,7 @@ namespace UnityEngine {
 			scenes[index].build();
 		}
 
-		// One frame of 0.02 s; update runs after the scripts' Update, as a UI event would.
+		// update runs after the scripts' Update, as a UI event would.
 		public static void Frame(Action update = null) {
 			Time.deltaTime = 0.02f * Time.timeScale;
 			time += Time.deltaTime;
@@ -156,7 +154,7 @@ namespace UnityEngine {
 	}
 
 	public static class PlayerPrefs {
-		static Dictionary<string, int> ints = new Dictionary<string, int>();
+		static Dictionary<string, int> ints = new();
 		public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out var value) ? value : defaultValue;
 		public static void SetInt(string key, int value) { ints[key] = value; }
 		public static void Save() { }

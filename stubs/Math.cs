@@ -46,7 +46,7 @@ namespace UnityEngine {
 		public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
 		public static float MoveTowards(float current, float target, float maxDelta) =>
 			Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
-		// Critically damped spring that reaches the target in about smoothTime, along the shorter way round.
+		// A critically damped spring, along the shorter way round.
 		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime) {
 			target = current + ((target - current) % 360 + 540) % 360 - 180;
 			float omega = 2 / smoothTime, x = omega * Time.deltaTime;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics, camera and audio components (UnityEngine): colliders are axis-aligned boxes around their object's position, the ground is y = 0.
+// Stand-in for Unity's physics, camera and audio (UnityEngine): colliders are boxes around their object's position, the ground is y = 0.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,7 +14,7 @@ namespace UnityEngine {
 
 	public class Collider : Component {
 		public bool isTrigger;
-		public Vector3 size = new Vector3(1, 1, 1);
+		public Vector3 size = new(1, 1, 1);
 	}
 
 	public class Collision { }
@@ -27,7 +27,7 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		internal static HashSet<(Collider, Collider)> touching = new();
 
 		internal static void Step() {
 			float dt = Time.deltaTime;
@@ -71,13 +71,9 @@ namespace UnityEngine {
 			N.Vector3 o = origin, d = N.Vector3.Normalize(direction);
 			foreach (var c in Engine.Live<Collider>()) {
 				if (c.isTrigger || (layerMask & 1 << c.gameObject.layer) == 0) continue;
-				N.Vector3 low = (N.Vector3)c.transform.position - (N.Vector3)c.size / 2, high = low + (N.Vector3)c.size;
-				float near = 0, far = maxDistance;
-				for (int k = 0; k < 3; k++) {
-					float t1 = (low[k] - o[k]) / d[k], t2 = (high[k] - o[k]) / d[k];
-					if (d[k] == 0 && (o[k] < low[k] || o[k] > high[k])) near = float.PositiveInfinity;
-					else if (d[k] != 0) { near = Math.Max(near, Math.Min(t1, t2)); far = Math.Min(far, Math.Max(t1, t2)); }
-				}
+				N.Vector3 low = (N.Vector3)c.transform.position - (N.Vector3)c.size / 2;
+				N.Vector3 t1 = (low - o) / d, t2 = (low + (N.Vector3)c.size - o) / d, enter = N.Vector3.Min(t1, t2), exit = N.Vector3.Max(t1, t2);
+				float near = Math.Max(Math.Max(0, enter.X), Math.Max(enter.Y, enter.Z)), far = Math.Min(Math.Min(maxDistance, exit.X), Math.Min(exit.Y, exit.Z));
 				if (near <= far && near < hitInfo.distance) hitInfo.distance = near;
 			}
 			return hitInfo.distance <= maxDistance;
