@@ -27,6 +27,15 @@ public class GameTests {
 		while (!done()) Play("wait 0.02");
 	}
 
+	static void ReverseIntoBarrierThenGameOverAfter(string hiddenFor) {
+		Play(Back);
+		Until(() => Bike.crash);
+		Play("wait " + hiddenFor);
+		Assert.False(Find("GameOverScreen"));
+		Play("wait 0.2");
+		Assert.True(Find("GameOverScreen"));
+	}
+
 	static BikeControl Bike => GameObject.Find("Motorbike1").GetComponent<BikeControl>();
 	static Transform Find(string name) => GameObject.Find(name)?.transform;
 	static Text Text(string name) => Find(name).GetComponent<Text>();
@@ -144,23 +153,14 @@ public class GameTests {
 		Play("wait 7");
 		Assert.Equal(0, Find("Opponent").GetComponent<CarMove>().crruntpoint);
 		Assert.InRange(Find("Opponent").position.z, 100, 110);
-		Play(Back);
-		Until(() => Bike.crash);
-		Play("wait 1.4");
-		Assert.False(Find("GameOverScreen"));
-		Play("wait 0.2");
-		Assert.True(Find("GameOverScreen"));
+		ReverseIntoBarrierThenGameOverAfter("1.4");
 	}
 
 	[Fact]
 	public void CrashAndGameOver() {
 		Go();
-		Play(Back);
-		Until(() => Bike.crash);
-		Play("wait 2.9");
-		Assert.False(Find("GameOverScreen"));
-		Play("wait 0.2");
-		Assert.True(Find("GameOverScreen") && !Find("HUD") && Bike.speed == 0 && Time.timeScale == 0);
+		ReverseIntoBarrierThenGameOverAfter("2.9");
+		Assert.True(!Find("HUD") && Bike.speed == 0 && Time.timeScale == 0);
 	}
 
 	[Fact]
