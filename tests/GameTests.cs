@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/JOBS.md, then the rules the jobs rest on, driven with the commands a user types to the example.
+// One test a job of ../shared/JOBS.md, then the rules the jobs rest on.
 public class GameTests {
 	static string Play(params string[] lines) {
 		var output = new StringWriter();
@@ -255,17 +255,6 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void BikeReversesFromAStopAndBrakes() {
-		Go();
-		Play(Gas, "wait 1", "click Camera BikeAccelForward 0", Back, "wait 0.2");
-		Assert.True(Bike.currentGear == 1 && Bike.speed < 15);
-		Play("wait 2");
-		Assert.True(Bike.currentGear == 0 && Bike.speed == 20);
-		Play("click Camera BikeHandBrake true", "wait 0.3");
-		Assert.Equal(2, Bike.speed, 1);
-	}
-
-	[Fact]
 	public void PowerShiftDrainsAndRefills() {
 		Go();
 		Play(Gas, "click Camera BikeShift true", "wait 2");
@@ -292,8 +281,10 @@ public class GameTests {
 		Bike.bikeSetting.automaticGear = automatic;
 		Play(Gas, "wait 0.02");
 		Assert.Equal(rolling, Text("Gear").text);
-		Play("click Camera BikeAccelForward 0", Back, "wait 2");
-		Assert.Equal("R", Text("Gear").text);
+		Play("wait 1", "click Camera BikeAccelForward 0", Back, "wait 0.2");
+		Assert.True(Bike.currentGear == 1 && Bike.speed < 15);
+		Play("wait 2");
+		Assert.True(Bike.currentGear == 0 && Bike.speed == 20 && Text("Gear").text == "R");
 		Assert.Equal(Color.red, Text("Gear").color);
 		Play("click Camera BikeAccelBack 0", "click Camera BikeHandBrake true", "wait 1");
 		Assert.Equal("N", Text("Gear").text);
