@@ -239,7 +239,7 @@ public class Cameraaa : MonoBehaviour {
 			Invoke ("Overgame", 1.5f);
 			gameover = false;
 		} 
-		if (bikeScript.crash&&!gameover) {
+		if (bikeScript.crash&&!gameover&&!IsInvoking ("Overgame")) {
 			Invoke ("Overgame", 3f);
 			
 		}

@@ -61,8 +61,9 @@ namespace UnityEngine {
 		internal bool awoken, started;
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) {
-			Engine.timers.Add(new Engine.Timer { owner = this, due = Engine.time + time, repeat = repeatRate, act = () => Send(methodName) });
+			Engine.timers.Add(new Engine.Timer { owner = this, due = Engine.time + time, repeat = repeatRate, name = methodName, act = () => Send(methodName) });
 		}
+		public bool IsInvoking(string methodName) => Engine.timers.Exists(t => t.owner == this && t.name == methodName);
 		internal void Send(string method, object arg = null) {
 			GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, arg == null ? null : new[] { arg });
 		}
@@ -101,7 +102,7 @@ namespace UnityEngine {
 	public class HideInInspector : Attribute { }
 
 	public static class Engine {
-		internal class Timer { public MonoBehaviour owner; public float due, repeat; public Action act; }
+		internal class Timer { public MonoBehaviour owner; public float due, repeat; public string name; public Action act; }
 		public static List<(string name, Action build)> scenes = new();
 		public static List<GameObject> objects = new();
 		public static HashSet<KeyCode> keys = new();

@@ -161,6 +161,9 @@ public class GameTests {
 		Go();
 		ReverseIntoBarrierThenGameOverAfter("2.9");
 		Assert.True(!Find("HUD") && Bike.speed == 0 && Time.timeScale == 0);
+		Go();
+		Bike.crash = true;
+		Assert.Equal(3, Play("click Camera OnClickedPaused", "wait 1", "click Camera OnClickedResume", "wait 3.1").Split("ad asked").Length);
 	}
 
 	[Fact]
