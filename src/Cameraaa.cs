@@ -387,8 +387,9 @@ public class Cameraaa : MonoBehaviour {
 	void LevelComplete()
 	{
 		AdsScript.Instance._ADShowHeyzapinteritilail ();
-		// Stores loadedLevel+1 as "Level". Level_Mangar reads it as the number of unlocked levels.
-		PlayerPrefs .SetInt ("Level", Application.loadedLevel + 1);
+		// Raises "Level" to loadedLevel+1. Level_Mangar reads it as the number of unlocked levels.
+		if (PlayerPrefs.GetInt ("Level") <= Application.loadedLevel)
+			PlayerPrefs .SetInt ("Level", Application.loadedLevel + 1);
 		bikeScript.speed = 0;
 		bikeScript.enabled = false;
 		bikeScript.GetComponent<AudioSource>().enabled = false;

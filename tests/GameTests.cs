@@ -168,19 +168,19 @@ public class GameTests {
 
 	[Fact]
 	public void FinishAndLevelComplete() {
+		PlayerPrefs.SetInt("Level", 10);
 		Go();
 		Play(Gas);
 		Until(() => Cameraaa.GameSuccess);
 		Play("wait 0.9");
 		Assert.False(Find("SuccessWindow"));
 		Play("wait 0.2");
-		Assert.True(Find("SuccessWindow") && Time.timeScale == 0 && PlayerPrefs.GetInt("Level") == 2);
+		Assert.True(Find("SuccessWindow") && Time.timeScale == 0 && PlayerPrefs.GetInt("Level") == 10);
 		Play("click Camera OnNext_Clicked");
 		Assert.Equal(2, Application.loadedLevel);
-		PlayerPrefs.SetInt("Level", 10);
 		Go(10);
 		Play(Gas, "wait 9", "click Camera OnNext_Clicked");
-		Assert.Equal(0, Application.loadedLevel);
+		Assert.True(Application.loadedLevel == 0 && PlayerPrefs.GetInt("Level") == 11);
 	}
 
 	[Fact]
