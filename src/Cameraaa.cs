@@ -319,13 +319,13 @@ public class Cameraaa : MonoBehaviour {
 
 	public void OnClickedHome()
 	{
-		AdsScript.Instance._ADShowHeyzapinteritilail ();
+		AdsScript.Instance._ADShowHeyzapInterstitial ();
 		Application.LoadLevel("Main");
 	}
 
 	public void OnClickedRestart()
 	{
-		AdsScript.Instance._ADShowHeyzapinteritilail ();
+		AdsScript.Instance._ADShowHeyzapInterstitial ();
 		Application.LoadLevel(Application.loadedLevel);
 	}
 
@@ -340,7 +340,7 @@ public class Cameraaa : MonoBehaviour {
 	public void OnClickedPaused()
 	{
 
-					AdsScript.Instance._ADShowHeyzapinteritilail ();
+					AdsScript.Instance._ADShowHeyzapInterstitial ();
 
 		target.gameObject.GetComponent<AudioSource>().enabled = false;
 		GameOverScreen.SetActive(false);
@@ -361,7 +361,7 @@ public class Cameraaa : MonoBehaviour {
 
 	void Overgame()
 	{
-		AdsScript.Instance._ADShowHeyzapinteritilail ();
+		AdsScript.Instance._ADShowHeyzapInterstitial ();
 		bikeScript.speed = 0;
 		bikeScript.enabled = false;
 		bikeScript.GetComponent<AudioSource>().enabled = false;
@@ -373,7 +373,7 @@ public class Cameraaa : MonoBehaviour {
 
 	public void OnNext_Clicked()
 	{
-		AdsScript.Instance._ADShowHeyzapinteritilail ();
+		AdsScript.Instance._ADShowHeyzapInterstitial ();
 		Time .timeScale = 1;
 
 		// Build indices below 10 go on to the next scene. From index 10 play returns to "Main".
@@ -386,7 +386,7 @@ public class Cameraaa : MonoBehaviour {
     }
 	void LevelComplete()
 	{
-		AdsScript.Instance._ADShowHeyzapinteritilail ();
+		AdsScript.Instance._ADShowHeyzapInterstitial ();
 		// Raises "Level" to loadedLevel+1. Level_Mangar reads it as the number of unlocked levels.
 		if (PlayerPrefs.GetInt ("Level") <= Application.loadedLevel)
 			PlayerPrefs .SetInt ("Level", Application.loadedLevel + 1);

@@ -50,7 +50,7 @@ public class GUIManger : MonoBehaviour {
         }
 	}
 	public void OnPlayClicked(){
-		AdsScript.Instance._ADShowHeyzapinteritilail ();
+		AdsScript.Instance._ADShowHeyzapInterstitial ();
 	
 		HomeScreen.SetActive(false);
 		LoadingSAcreen.SetActive(false);
@@ -73,12 +73,12 @@ public class GUIManger : MonoBehaviour {
 	/// </summary>
 	public void OnLevel_Clicked(int level)
 	{
-		AdsScript.Instance._ADShowHeyzapinteritilail ();
+		AdsScript.Instance._ADShowHeyzapInterstitial ();
 		Current_level = level;
 		Loadingg ();
 	}
 	void On_back_Clicked(){
-		AdsScript.Instance._ADShowHeyzapinteritilail ();
+		AdsScript.Instance._ADShowHeyzapInterstitial ();
 
             HomeScreen.SetActive(false);
 			LoadingSAcreen.SetActive(false);
@@ -110,7 +110,7 @@ public class GUIManger : MonoBehaviour {
 	}
 	public void back_Clicked()
 	{
-		AdsScript.Instance._ADShowHeyzapinteritilail ();
+		AdsScript.Instance._ADShowHeyzapInterstitial ();
 		
 		LoadingSAcreen.SetActive(false);
 		QuitScreen.SetActive(false);

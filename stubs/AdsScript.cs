@@ -2,7 +2,7 @@
 public class AdsScript {
 	public static AdsScript Instance = new AdsScript();
 
-	public void _ADShowHeyzapinteritilail() {
+	public void _ADShowHeyzapInterstitial() {
 		System.Console.WriteLine("ad asked for");
 	}
 }
