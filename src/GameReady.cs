@@ -8,17 +8,17 @@ public class GameReady : MonoBehaviour {
 	public Text counter;
 	public   int countdown;
 	public GameObject hide_me;
-	GameObject bikkControl;
+	GameObject bike;
 	public GameObject SHowUserControl;
-	bool fist;
+	bool showControl;
 
 	void Start () {
 		countdown = 3;
 		// The bike is found by the exact name "Motorbike1".
-		bikkControl = GameObject.Find ("Motorbike1");
+		bike = GameObject.Find ("Motorbike1");
 		// Ticks once per second after a 1 s delay, so "Go!" shows about 3 s after start.
 		InvokeRepeating ("COuntDown", 1f, 1f);
-				bikkControl.GetComponent<BikeControl> ().speed = 0;
+				bike.GetComponent<BikeControl> ().speed = 0;
 		hide_me.SetActive (true);
 	}
 	
@@ -28,21 +28,21 @@ public class GameReady : MonoBehaviour {
 		// countdown stays at 0, so this block runs again on every frame from then on.
 		if (countdown == 0) {
 			counter.text = "Go!";
-			bikkControl.GetComponent<BikeControl> ().activeControl = true;
+			bike.GetComponent<BikeControl> ().activeControl = true;
 			Destroy(hide_me,3f);
 		}
 		if (countdown == 0) {
 			counter.text = "Go!";
-			fist = true;
+			showControl = true;
 			
 		} else {      
 			counter.text = "" + countdown;
 		}
 
 
-		if (fist) {
+		if (showControl) {
 			SHowUserControl.SetActive(true);
-			fist = false;
+			showControl = false;
 		}
 		
 	}
