@@ -44,14 +44,13 @@ public class Cameraaa : MonoBehaviour {
 	private float xVelocity = 0.0F;
 	[HideInInspector]
 	public int Switch = 0;
-	private int gearst = 0; 
+	private int gear = 0; 
 	private float restTime = 0;
 	private Rigidbody myRigidbody;
 	private BikeControl bikeScript;
 	private int PLValue = 0;
-	GameObject currentpos;
-	float dis;
-	int dt;
+	GameObject player;
+	int meters;
 	/// <summary>
 	/// Set by FinishLine when an "opo" rider finishes. It only shortens the game over delay when
 	/// the bike has also crashed.
@@ -94,8 +93,8 @@ public class Cameraaa : MonoBehaviour {
 	public void BikeSteer(float amount){
 		bikeScript.steerAmount = amount;
 	}
-	public void BikeHandBrake(bool HBrakeing){
-		bikeScript.brake = HBrakeing; 
+	public void BikeHandBrake(bool braking){
+		bikeScript.brake = braking; 
 	}
 	public void BikeShift(bool Shifting){
 		bikeScript.shift = Shifting;
@@ -115,7 +114,7 @@ public class Cameraaa : MonoBehaviour {
 		coinCount = 0;
 		
 		bikeScript = target.GetComponent<BikeControl>();
-		currentpos = GameObject.FindGameObjectWithTag("Player");
+		player = GameObject.FindGameObjectWithTag("Player");
 		startpos = GameObject.Find("StartingPoint").transform;
 		myRigidbody = target.GetComponent<Rigidbody>();
 		// Replaces any list set in the inspector with the one from the bike's settings.
@@ -139,13 +138,13 @@ public class Cameraaa : MonoBehaviour {
 		Destroy (GameObject.Find("Plane"),8);
 	}
 	public void ShowBikeUI(){
-		gearst = bikeScript.currentGear;
+		gear = bikeScript.currentGear;
 		
 		BikeUI.speedText.text = ((int)bikeScript.speed).ToString();
 		if (bikeScript.bikeSetting.automaticGear){
-			if (gearst>0&&bikeScript.speed>1){
+			if (gear>0&&bikeScript.speed>1){
 				BikeUI.GearText.color=Color.green;
-				BikeUI.GearText.text = gearst.ToString();
+				BikeUI.GearText.text = gear.ToString();
 			}else if (bikeScript.speed>1){
 				BikeUI.GearText.color=Color.red;
 				BikeUI.GearText.text = "R";
@@ -160,7 +159,7 @@ public class Cameraaa : MonoBehaviour {
 			}else{
 				if (bikeScript.currentGear!=0){
 					BikeUI.GearText.color=Color.green;
-					BikeUI.GearText.text = gearst.ToString();
+					BikeUI.GearText.text = gear.ToString();
 				}else{
 					BikeUI.GearText.color=Color.red;
 					BikeUI.GearText.text = "R";
@@ -184,9 +183,8 @@ public class Cameraaa : MonoBehaviour {
 		if (!bikeScript.crash) {
 			// Straight-line distance from StartingPoint, not path length. It stops updating once
 			// the bike crashes.
-			dis = Vector3.Distance (startpos.position, currentpos.transform.position);
-			dt = (int)dis;
-			BikeUI._Distancetxt.text = " " + dt + "/m";
+			meters = (int)Vector3.Distance (startpos.position, player.transform.position);
+			BikeUI._Distancetxt.text = " " + meters + "/m";
 		}
 		if (!target)
 			return;
@@ -271,9 +269,9 @@ public class Cameraaa : MonoBehaviour {
 		}
 
 		// Bests are written as soon as they are beaten, under the keys "max_d" and "most_c".
-		if (dt > PlayerPrefs.GetInt("max_d"))
+		if (meters > PlayerPrefs.GetInt("max_d"))
 		{
-			PlayerPrefs.SetInt("max_d", dt);
+			PlayerPrefs.SetInt("max_d", meters);
 			PlayerPrefs.Save();
 		}
 		if (coinCount>PlayerPrefs.GetInt("most_c"))
