@@ -5,7 +5,7 @@ using DG.Tweening;
 public class Level_Mangar : MonoBehaviour {
 	public GameObject[] lockimg;
 	public Button[] lvlbnt;
-	int tolatunlock;
+	int totalUnlock;
 	public DOTween dotween;
 
 	// Use this for initialization
@@ -13,7 +13,7 @@ public class Level_Mangar : MonoBehaviour {
 		// Level 0 is always unlocked.
 		lockimg [0].SetActive (false);
 				lvlbnt [0].enabled = true;
-		tolatunlock = PlayerPrefs.GetInt ("Level", 0);
+		totalUnlock = PlayerPrefs.GetInt ("Level", 0);
 		dotween = new DOTween ();
 		}
 	
@@ -21,7 +21,7 @@ public class Level_Mangar : MonoBehaviour {
 	void Update () {
 		// "Level" holds the unlock count. A value of 4 unlocks levels 1 to 3. It must not exceed
 		// the array lengths.
-		for (int i=1; i<tolatunlock; i++) {
+		for (int i=1; i<totalUnlock; i++) {
 			lockimg[i].SetActive(false);
 			lvlbnt[i].enabled = true;
 		}
