@@ -9,7 +9,7 @@ public class Coins : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.Rotate (0, 0, 1 * speed * Time.deltaTime);
+		transform.Rotate (0, 0, speed * Time.deltaTime);
 
 
 	}
